@@ -101,7 +101,7 @@ public class InAppPurchaseManager : MonoBehaviour
     void PurchaseCallback(OpenIABManager.IAPResult result, StoreProduct purchaseRef, Purchase purchase, bool isRestore = false, bool isPending = false)
     {
 
-        if (!IsPurchasing)
+        if (!IsPurchasing && !isRestore)
         {
             return;
         }

@@ -48,6 +48,7 @@ public class InputManager : MonoBehaviour
     private void Update()
     {
         InputTouches();
+        KeyboardInput();
     }
 
     private void KeyboardInput()

@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour
     /// <param name="audioEffect">sound effect file name</param>
     public void PlayAudioClip(string audioEffect, int index)
     {
-        if (!GameManager.Instance.EnableSound)
+        if (GameManager.Instance.EnableSound)
         {
             SoundEffect[index].clip = Resources.Load(DefaultSoundsPath + audioEffect) as AudioClip; // use to Play audio
             SoundEffect[index].Play();
@@ -46,7 +46,7 @@ public class SoundManager : MonoBehaviour
     }
     public void PlayUiButtonSound()
     {
-        if (!GameManager.Instance.EnableSound)
+        if (GameManager.Instance.EnableSound)
         {
             SoundEffect[1].clip = Resources.Load("Sounds/" + "move") as AudioClip; // use to Play audio
             SoundEffect[1].Play();
