@@ -59,8 +59,7 @@ public static class Physics
     {
         hit = new RaycastHit
         {
-            collider = GameObject.All.Where(g => g.activeSelf).Select(g => g.GetComponent<Collider>())
-                .FirstOrDefault(c => c != null && c.screenRect.Contains(ray.origin))
+            collider = GameObject.ActiveComponents.OfType<Collider>().FirstOrDefault(c => c.screenRect.Contains(ray.origin))
         };
         return hit.collider != null;
     }
