@@ -2,6 +2,7 @@
 //* @brief                  This manages all coroutines.        
 //* @date                   20-Aug-2018
 using System.Collections;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,7 @@ public sealed class CoroutineManager
     private CoroutineManager()
     {
         GameObject go = new GameObject("CoroutineHandler");
+        Object.DontDestroyOnLoad(go);
         behaviour =
            go.AddComponent<CoroutineBehaviour>();
     }
@@ -39,13 +41,21 @@ public sealed class CoroutineManager
         behaviour.StartCoroutine(routine);
     }
 
-    public void StartCoroutine(string methodName)
+    /// <summary>
+    /// This starts target's coroutine method of that name.
+    /// </summary>
+    public void StartCoroutine(object target, string methodName)
     {
-        behaviour.StartCoroutine(methodName);
+        behaviour.StartCoroutine(Routine(target, methodName));
     }
 
-    public void StartCoroutine(string methodName, object value)
+    public void StartCoroutine(object target, string methodName, object value)
     {
-        behaviour.StartCoroutine(methodName, value);
+        behaviour.StartCoroutine(Routine(target, methodName, value));
+    }
+
+    private static IEnumerator Routine(object target, string methodName, params object[] args)
+    {
+        return (IEnumerator)target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
     }
 }

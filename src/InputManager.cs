@@ -87,11 +87,8 @@ public class InputManager : MonoBehaviour
 
                 if (Physics.Raycast(ray, out hit))
                 {
-                    if (hit.collider != null &&
-                        hit.collider.name == "TouchArea")
-                    {
-                        IsTouchableArea = true;
-                    }
+                    IsTouchableArea = hit.collider != null &&
+                        hit.collider.name == "TouchArea";
                 }
                 else
                 {
