@@ -48,7 +48,7 @@ public class SoundManager : MonoBehaviour
     {
         if (GameManager.Instance.EnableSound)
         {
-            SoundEffect[1].clip = Resources.Load("Sounds/" + "move") as AudioClip; // use to Play audio
+            SoundEffect[1].clip = Resources.Load(DefaultSoundsPath + "move") as AudioClip; // use to Play audio
             SoundEffect[1].Play();
         }
     }
